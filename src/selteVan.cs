@@ -6,6 +6,8 @@ using System.Collections;
 using System.Web.UI;
 using System.Text;
 
+[assembly: WebResource("elsaVia.epic.js", "text/javascript")]
+
 namespace elsaVia
 {
 	/// <summary>
@@ -458,6 +460,7 @@ namespace elsaVia
 				output.Write("font-family: arial, verdana, helvetica;");
 				
 				output.Write("\"></div><div id=\"seltevan\"><div style=\"margin-left:-2px;\">");
+				string targ, flashvar;
 				if (_eolas)
 				{
 					output.Write("<script type=\"text/javascript\">");
@@ -481,7 +484,6 @@ namespace elsaVia
 						output.Write(",'base','" + _base + "'");
 					output.Write(",'quality','" + _quality.ToString() + "'");
 
-					string targ;
 					targ = "";
 					switch (_align)
 					{
@@ -502,13 +504,15 @@ namespace elsaVia
 					}
 					if (targ.Length > 0) output.Write(",'align','" + targ + "'");
 
-					string flashvar = "";
+					flashvar = "'";
 					if (_fc_text != "") {
 					   if (this._urlEncode)
-					      flashvar += System.Web.HttpUtility.UrlEncode("'fc_text") + "=" + System.Web.HttpUtility.UrlEncode(_fc_text) + "&";
+					      flashvar += System.Web.HttpUtility.UrlEncode("fc_text") + "=" + System.Web.HttpUtility.UrlEncode(_fc_text) + "&";
 					   else
-					      flashvar += "'fc_text=" + JsStringEncode(_fc_text) + "&";
+					      flashvar += "fc_text=" + JsStringEncode(_fc_text) + "&";
 					}
+					foreach (DictionaryEntry fv in _flashvars)
+					   flashvar += (this._urlEncode ? System.Web.HttpUtility.UrlEncode(Convert.ToString(fv.Key)) + "=" + System.Web.HttpUtility.UrlEncode(Convert.ToString(fv.Value)) : JsStringEncode(fv.Key + "=" + fv.Value)) + "&";
 					flashvar += "fc_color=" + System.Web.HttpUtility.UrlEncode(_fc_color) + "&";
 					flashvar += "fc_size=" + _fc_size + "&";
 					flashvar += "fc_alignment=" + _fc_alignment + "&";
@@ -596,7 +600,6 @@ namespace elsaVia
 					output.Write('>');
 				}
 
-				string targ;
 				targ = "";
 				switch (_align)
 				{
@@ -623,21 +626,23 @@ namespace elsaVia
 					output.Write('>');
 				}
 
-				string flashvar="";
+				flashvar="";
 				if (_fc_text != "") {
 					if (this._urlEncode)
-					   flashvar += System.Web.HttpUtility.UrlEncode("'fc_text") + "=" + System.Web.HttpUtility.UrlEncode(_fc_text) + "&";
+					   flashvar += System.Web.HttpUtility.UrlEncode("fc_text") + "=" + System.Web.HttpUtility.UrlEncode(_fc_text) + "&";
 					else
-					   flashvar += "'fc_text=" + _fc_text + "&";
+					   flashvar += "fc_text=" + _fc_text + "&";
 					
 				}
+				foreach (DictionaryEntry fv in _flashvars)
+					flashvar += (this._urlEncode ? System.Web.HttpUtility.UrlEncode(Convert.ToString(fv.Key)) + "=" + System.Web.HttpUtility.UrlEncode(Convert.ToString(fv.Value)) : fv.Key + "=" + fv.Value) + "&";
 				flashvar += "fc_color=" + System.Web.HttpUtility.UrlEncode(_fc_color) + "&";
 				flashvar += "fc_color=" + System.Web.HttpUtility.UrlEncode(_fc_color) + "&";
 				flashvar += "fc_size=" + _fc_size + "&";
 				flashvar += "fc_alignment=" + _fc_alignment + "&";
 				flashvar += "fc_underline=" + _fc_underline + "&";
 				flashvar += "fc_letterspacing=" + _fc_letterspacing + "&";
-				flashvar += "fc_indent=" + _fc_indent + "'";
+				flashvar += "fc_indent=" + _fc_indent;
 				output.WriteBeginTag("param");
 				output.WriteAttribute("name", "flashvars");
 				output.WriteAttribute("value", flashvar);
