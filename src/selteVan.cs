@@ -203,7 +203,7 @@ namespace elsaVia
 		Description("Width of the .swf file"),
 		Bindable(true),
 		Browsable(true),
-		DefaultValue(0)
+		DefaultValue(350)
 		]
 		public int Width
 		{
@@ -229,7 +229,7 @@ namespace elsaVia
 		Description("Height of the .swf file"),
 		Bindable(true),
 		Browsable(true),
-		DefaultValue(0)
+		DefaultValue(250)
 		]
 		public int Height
 		{
@@ -284,7 +284,7 @@ namespace elsaVia
 		Description("Change the quality of the .swf"),
 		Bindable(true),
 		Browsable(true),
-		DefaultValue(QualityOptions.AutoHigh)
+		DefaultValue(QualityOptions.High)
 		]
 		public QualityOptions Quality
 		{
@@ -316,7 +316,7 @@ namespace elsaVia
 		Description("Detects for the presence of the proper Flash Player version."),
 		Bindable(true),
 		Browsable(true),
-		DefaultValue(false)
+		DefaultValue(true)
 		]
 		public bool FlashPlayerDetection {
 			get { return this._detect; }
@@ -339,7 +339,7 @@ namespace elsaVia
 		Description("Allows the ability to set various properties for the rendered text"),
 		Bindable(true),
 		Browsable(true),
-		DefaultValue("Enter Text Here")
+		DefaultValue("Enter Text")
 		]
 		public string TextString {
 			get { return _fc_text; }
@@ -434,16 +434,16 @@ namespace elsaVia
 			try
 			{
 				output.Write("<!-- selteVan V1.0 -->" + System.Environment.NewLine);
-				_src = ResolveUrl(this._srcloc + this._src);
+				string src = ResolveUrl(this._srcloc + this._src);
 				_base = ResolveUrl(this._base);
 				string version;
 				version = "http://download.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=" + _majorVersion.ToString() + ",0," + _minorVersion.ToString() + ",0";
-				output.Write("<div id=\"alt_text\" style=\"");
+				output.Write("<div id=\"" + ClientID + "_alt_text\" style=\"");
 	            if (_fc_underline != false) {
 	               output.Write("text-decoration: underline; ");
 	            }
 	            if (_fc_letterspacing != 0) {
-	               output.Write("letter-spacing: " + _fc_letterspacing + "; ");
+	               output.Write("letter-spacing: " + _fc_letterspacing + "px; ");
 	            }
 	            if (_fc_alignment != 0) {
 	               output.Write("text-align: " + _fc_alignment + "; ");
@@ -452,14 +452,14 @@ namespace elsaVia
 	               output.Write("color: #" + _fc_color + "; ");
 	            }
 	            if (_fc_indent != 0) {
-	               output.Write("text-indent: " + _fc_indent + "; ");
+	               output.Write("text-indent: " + _fc_indent + "px; ");
 	            }
 	            if (_fc_size != 12) {
 	               output.Write("font-size: " + _fc_size + "px; ");
 	            }
 				output.Write("font-family: arial, verdana, helvetica;");
 				
-				output.Write("\"></div><div id=\"seltevan\"><div style=\"margin-left:-2px;\">");
+				output.Write("\"></div><div id=\"" + ClientID + "_seltevan\"><div style=\"margin-left:-2px;\">");
 				string targ, flashvar;
 				if (_eolas)
 				{
@@ -477,8 +477,8 @@ namespace elsaVia
 					else
 						output.Write(",'height','" + _height.ToString() + "'");
 
-					output.Write(",'src','" + _src.ToLower().Replace(".swf", "") + "'");
-					output.Write(",'name','" + _src.ToLower().Replace(".swf", "") + "'");
+					output.Write(",'src','" + src.ToLower().Replace(".swf", "") + "'");
+					output.Write(",'name','" + src.ToLower().Replace(".swf", "") + "'");
 
 					if (_base.Length > 0)
 						output.Write(",'base','" + _base + "'");
@@ -559,7 +559,7 @@ namespace elsaVia
 
 				output.WriteBeginTag("param");
 				output.WriteAttribute("name", "movie");
-				output.WriteAttribute("value", _src);
+				output.WriteAttribute("value", src);
 				output.Write('>');
 
 				if (_base.Length > 0)
@@ -568,37 +568,37 @@ namespace elsaVia
 					output.WriteAttribute("name", "base");
 					output.WriteAttribute("value", this._base);
 					output.WriteLine('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "quality");
-					output.WriteAttribute("value", this._quality.ToString().ToLower());
-					output.Write('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "wmode");
-					output.WriteAttribute("value", this._wmode.ToString().ToLower());
-					output.Write('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "menu");
-					output.WriteAttribute("value", this._menu.ToString().ToLower());
-					output.Write('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "play");
-					output.WriteAttribute("value", this._play.ToString());
-					output.Write('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "loop");
-					output.WriteAttribute("value", this._loop.ToString().ToLower());
-					output.Write('>');
-
-					output.WriteBeginTag("param");
-					output.WriteAttribute("name", "scale");
-					output.WriteAttribute("value", this._scale.ToString().ToLower());
-					output.Write('>');
 				}
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "quality");
+				output.WriteAttribute("value", this._quality.ToString().ToLower());
+				output.Write('>');
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "wmode");
+				output.WriteAttribute("value", this._wmode.ToString().ToLower());
+				output.Write('>');
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "menu");
+				output.WriteAttribute("value", this._menu.ToString().ToLower());
+				output.Write('>');
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "play");
+				output.WriteAttribute("value", this._play.ToString());
+				output.Write('>');
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "loop");
+				output.WriteAttribute("value", this._loop.ToString().ToLower());
+				output.Write('>');
+
+				output.WriteBeginTag("param");
+				output.WriteAttribute("name", "scale");
+				output.WriteAttribute("value", this._scale.ToString().ToLower());
+				output.Write('>');
 
 				targ = "";
 				switch (_align)
@@ -645,7 +645,7 @@ namespace elsaVia
 				flashvar += "fc_indent=" + _fc_indent;
 				output.WriteBeginTag("param");
 				output.WriteAttribute("name", "flashvars");
-				output.WriteAttribute("value", flashvar);
+				output.WriteAttribute("value", flashvar, true);
 				output.Write('>');
 
 				if (_bgcolor != "")
@@ -663,7 +663,7 @@ namespace elsaVia
 
 				// embed tag
 				output.WriteBeginTag("embed");
-				output.WriteAttribute("src", _src);
+				output.WriteAttribute("src", src);
 				output.WriteAttribute("quality", this._quality.ToString().ToLower());
 				output.WriteAttribute("wmode", this._wmode.ToString().ToLower());
 				output.WriteAttribute("AllowScriptAccess", this._allowscriptaccess.ToString().ToLower());
@@ -685,10 +685,10 @@ namespace elsaVia
 				if (_base.Length > 0)
 					output.WriteAttribute("base", this._base);
 				if (flashvar.Length > 0)
-					output.WriteAttribute("flashvars",flashvar);
+					output.WriteAttribute("flashvars",flashvar, true);
 				output.WriteAttribute("menu", this._menu.ToString());
 				output.WriteAttribute("type", "application/x-shockwave-flash");
-				output.WriteAttribute("pluginspace", "http://www.macromedia.com/go/getflashplayer");
+				output.WriteAttribute("pluginspage", "http://www.macromedia.com/go/getflashplayer");
 				output.Write('>');
 				output.WriteEndTag("embed");
 
@@ -800,8 +800,8 @@ namespace elsaVia
             builder.Append("}");
             builder.Append("var hasReqestedVersion = DetectFlashVer(requiredMajorVersion, requiredMinorVersion, requiredRevision);");
             builder.Append("if (!hasReqestedVersion) {");
-            builder.Append(" document.getElementById('alt_text').innerHTML = \"" + JsStringEncode(System.Web.HttpUtility.HtmlEncode(AltText)) + "\";");
-            builder.Append(" document.getElementById('seltevan').style.display = \"none\";");
+            builder.Append(" document.getElementById('" + ClientID + "_alt_text').innerHTML = \"" + JsStringEncode(System.Web.HttpUtility.HtmlEncode(AltText)) + "\";");
+            builder.Append(" document.getElementById('" + ClientID + "_seltevan').style.display = \"none\";");
             builder.Append("}");
             builder.Append("</script>");
             
@@ -810,7 +810,7 @@ namespace elsaVia
 
 		private string WriteText(string t) {
 			StringBuilder builder = new StringBuilder();
-			builder.Append("<div id=\"text\" style=\"display:none;\">");
+			builder.Append("<div id=\"" + ClientID + "_text\" style=\"display:none;\">");
 			builder.Append(t);
 			builder.Append("</div>");
 			return builder.ToString();
