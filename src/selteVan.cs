@@ -179,7 +179,7 @@ namespace elsaVia
 		]
 		public int MajorVersion
 		{
-			get { return (int)_majorVersion; }
+			get { return _majorVersion; }
 			set { _majorVersion = value; }
 		}
 
@@ -192,7 +192,7 @@ namespace elsaVia
 		]
 		public int MinorVersion
 		{
-			get { return (int)_minorVersion; }
+			get { return _minorVersion; }
 			set { _minorVersion = value; }
 		}
 		#endregion
@@ -207,7 +207,7 @@ namespace elsaVia
 		]
 		public int Width
 		{
-			get { return (int)_width; }
+			get { return _width; }
 			set { _width = value; }
 		}
 
@@ -233,7 +233,7 @@ namespace elsaVia
 		]
 		public int Height
 		{
-			get { return (int)_height; }
+			get { return _height; }
 			set { _height = value; }
 		}
 
@@ -436,8 +436,7 @@ namespace elsaVia
 				output.Write("<!-- selteVan V1.0 -->" + System.Environment.NewLine);
 				string src = ResolveUrl(this._srcloc + this._src);
 				_base = ResolveUrl(this._base);
-				string version;
-				version = "http://download.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=" + _majorVersion.ToString() + ",0," + _minorVersion.ToString() + ",0";
+				string version = "http://download.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=" + _majorVersion.ToString() + ",0," + _minorVersion.ToString() + ",0";
 				output.Write("<div id=\"" + ClientID + "_alt_text\" style=\"");
 	            if (_fc_underline != false) {
 	               output.Write("text-decoration: underline; ");
@@ -445,7 +444,7 @@ namespace elsaVia
 	            if (_fc_letterspacing != 0) {
 	               output.Write("letter-spacing: " + _fc_letterspacing + "px; ");
 	            }
-	            if (_fc_alignment != 0) {
+	            if (_fc_alignment != TextAlignmentOptions.left) {
 	               output.Write("text-align: " + _fc_alignment + "; ");
 	            }
 	            if (_fc_color != "000000") {
@@ -520,7 +519,7 @@ namespace elsaVia
 					flashvar += "fc_letterspacing=" + _fc_letterspacing + "&";
 					flashvar += "fc_indent=" + _fc_indent + "'";
 					
-					output.Write(",'flashvars'," + flashvar + "");
+					output.Write(",'flashvars'," + flashvar);
 					
 					if (_bgcolor != "")
 						output.Write(",'bgcolor','" + _bgcolor + "'");
@@ -609,7 +608,7 @@ namespace elsaVia
 					case AlignOptions.Absolute_Bottom:
 						targ = "absbottom";
 						break;
-					case (AlignOptions.Text_Top):
+					case AlignOptions.Text_Top:
 						targ = "texttop";
 						break;
 					case AlignOptions.Default:
@@ -622,7 +621,7 @@ namespace elsaVia
 				{
 					output.WriteBeginTag("param");
 					output.WriteAttribute("name", "align");
-					output.WriteAttribute("value", targ.ToString().ToLower());
+					output.WriteAttribute("value", targ);
 					output.Write('>');
 				}
 
@@ -698,7 +697,7 @@ namespace elsaVia
 				output.Write("</div></div>");
 
 				if (_detect) {
-		            output.Write(DetectString((int)_majorVersion, 0, (int)_minorVersion, _fc_text));
+		            output.Write(DetectString(_majorVersion, 0, _minorVersion, _fc_text));
 				}
 				output.Write(WriteText(this._Text));
 			}
