@@ -13,14 +13,14 @@ namespace elsaVia
 			int w = m_elsaVia.Width;
 			int h = m_elsaVia.Height;
 			
-			int w2 = w;
-			int h2 = h;
+			int logoWidth = w;
+			int logoHeight = h;
 			
 			// Caps apply per axis: a 300x100 control gets a 196x83 logo inside a 300x100 table.
-			if (w > 196) { w2 = 196; }
-			if (h > 83) { h2 = 83; }
+			if (w > 196) { logoWidth = 196; }
+			if (h > 83) { logoHeight = 83; }
 			
-			string strHtml = "<table border='1' width='" + w + "' height='" + h + "'><tr><td align='center' valign='center' bgcolor='#ffffff'><img src='http://www.vendor.example/images/flashnet/FlashLogo.jpg' width='" + w2 + "' height='" + h2 + "'>";
+			string strHtml = "<table border='1' width='" + w + "' height='" + h + "'><tr><td align='center' valign='center' bgcolor='#ffffff'><img src='http://www.vendor.example/images/flashnet/FlashLogo.jpg' width='" + logoWidth + "' height='" + logoHeight + "'>";
 			
 			// Support text appears only when the box is taller than 160.
 			if (h > 160)

@@ -459,7 +459,7 @@ namespace elsaVia
 				output.Write("font-family: arial, verdana, helvetica;");
 				
 				output.Write("\"></div><div id=\"" + ClientID + "_seltevan\"><div style=\"margin-left:-2px;\">");
-				string targ, flashvar;
+				string align, flashvar;
 				if (_eolas)
 				{
 					output.Write("<script type=\"text/javascript\">");
@@ -483,25 +483,25 @@ namespace elsaVia
 						output.Write(",'base','" + _base + "'");
 					output.Write(",'quality','" + _quality.ToString() + "'");
 
-					targ = "";
+					align = "";
 					switch (_align)
 					{
 						case AlignOptions.Absolute_Middle:
-							targ = "absmiddle";
+							align = "absmiddle";
 							break;
 						case AlignOptions.Absolute_Bottom:
-							targ = "absbottom";
+							align = "absbottom";
 							break;
 						case AlignOptions.Text_Top:
-							targ = "texttop";
+							align = "texttop";
 							break;
 						case AlignOptions.Default:
 							break;
 						default:
-							targ = this._align.ToString().ToLower();
+							align = this._align.ToString().ToLower();
 							break;
 					}
-					if (targ.Length > 0) output.Write(",'align','" + targ + "'");
+					if (align.Length > 0) output.Write(",'align','" + align + "'");
 
 					flashvar = "'";
 					if (_fc_text != "") {
@@ -599,29 +599,29 @@ namespace elsaVia
 				output.WriteAttribute("value", this._scale.ToString().ToLower());
 				output.Write('>');
 
-				targ = "";
+				align = "";
 				switch (_align)
 				{
 					case AlignOptions.Absolute_Middle:
-						targ = "absmiddle";
+						align = "absmiddle";
 						break;
 					case AlignOptions.Absolute_Bottom:
-						targ = "absbottom";
+						align = "absbottom";
 						break;
 					case AlignOptions.Text_Top:
-						targ = "texttop";
+						align = "texttop";
 						break;
 					case AlignOptions.Default:
 						break;
 					default:
-						targ = this._align.ToString().ToLower();
+						align = this._align.ToString().ToLower();
 						break;
 				}
-				if (targ.Length > 0)
+				if (align.Length > 0)
 				{
 					output.WriteBeginTag("param");
 					output.WriteAttribute("name", "align");
-					output.WriteAttribute("value", targ);
+					output.WriteAttribute("value", align);
 					output.Write('>');
 				}
 
@@ -679,8 +679,8 @@ namespace elsaVia
 				else
 					output.WriteAttribute("height", this._height.ToString());
 				output.WriteAttribute("name", this.ID);
-				if (targ.Length > 0)
-					output.WriteAttribute("align", targ);
+				if (align.Length > 0)
+					output.WriteAttribute("align", align);
 				if (_base.Length > 0)
 					output.WriteAttribute("base", this._base);
 				if (flashvar.Length > 0)
@@ -807,10 +807,10 @@ namespace elsaVia
             return builder.ToString();
         }		
 
-		private string WriteText(string t) {
+		private string WriteText(string text) {
 			StringBuilder builder = new StringBuilder();
 			builder.Append("<div id=\"" + ClientID + "_text\" style=\"display:none;\">");
-			builder.Append(t);
+			builder.Append(text);
 			builder.Append("</div>");
 			return builder.ToString();
 		}
